@@ -43,7 +43,7 @@ namespace GarneNo
 
         }
 
-        static object GetNextId(int id)
+        static int GetNextId(int id)
         {
             return id < 4 ? (id + 1) : 0;
         }
